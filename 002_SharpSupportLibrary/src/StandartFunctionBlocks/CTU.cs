@@ -1,0 +1,28 @@
+using System;
+
+namespace SharpSupportLibrary.StandartFunctionBlocks
+{
+    [Serializable]
+    public class CTU
+    {
+        public bool CU { private get { return _CU.Value; } set { _CU.Value = value; } }
+        public bool R { private get; set; }
+        public Int16 PV { private get; set; }
+        public bool Q { get; private set; }
+        public Int16 CV { get; private set; }
+        readonly R_EDGE _CU = false;
+        
+
+        /// <summary>
+        /// R has priority over counting; CV stops at Int16.MaxValue instead of wrapping, and Q is
+        /// true once CV reaches PV.
+        /// </summary>
+        public void Выполнение()
+        {
+            if (R) CV = 0; 
+            else if (CU && CV < Int16.MaxValue) CV += 1;
+
+            Q = CV >= PV;
+        }
+    }
+}
