@@ -72,13 +72,13 @@ public class MAIN_PROGRAM
                             if (Rst4)
                             {
                                 Мощность = Мощность + Pst_4;
-                                // Integer division: a sum below 100 gives 0 and skips the
-                                // division, and a sum of 250 gives divisor 2, not 2.5. checked
-                                // throws OverflowException on int overflow.
-                                if (checked(Pst_1 + Pst_2 + Pst_3 + Pst_1) / 100 != 0)
+                                // The stage sum is normalised in double, so full PWM with every
+                                // stage on gives 100. checked throws OverflowException on int
+                                // overflow.
+                                if (checked(Pst_1 + Pst_2 + Pst_3 + Pst_4) / 100.0 != 0)
                                 {
                                     Мощность = Мощность / (
-                                      checked(Pst_1 + Pst_2 + Pst_3 + Pst_1) / 100);
+                                      checked(Pst_1 + Pst_2 + Pst_3 + Pst_4) / 100.0);
                                 }
                             }
                         }

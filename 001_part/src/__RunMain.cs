@@ -3,9 +3,8 @@ internal class __RunMain
 {
     public static void Main()
     {
-        // Runs forever on this instance, not on the static MAIN_PROGRAM in MAIN_PROGRAMGlobal.
-        MAIN_PROGRAM mainProgram = new MAIN_PROGRAM();
+        // Runs forever on the global instance in MAIN_PROGRAMGlobal.
         while (true)
-            mainProgram.Выполнение();
+            MAIN_PROGRAMGlobal.MAIN_PROGRAM.Выполнение();
     }
 }
