@@ -59,6 +59,8 @@ public class ConsoleAndMemoryTests
         Assert.Equal(7, new MemoryLocatedVar<int>("%MW10").Value);
         Assert.Equal(3, new RetainMemoryLocatedVar<int>("%MW10").Value);
         new MemoryLocatedVar<string>("%MW10").Value = "s";
+        Assert.Equal(0, new MemoryLocatedVar<int>("%MW11").Value);
+        Assert.False(new RetainMemoryLocatedVar<bool>("%MX11").Value);
         Assert.Equal(7, new MemoryLocatedVar<int>("%MW10").Value);
     }
 }

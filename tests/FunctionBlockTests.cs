@@ -260,13 +260,14 @@ public class FunctionBlockTests
         step.Activating();
         Assert.True(step.X);
         Assert.Throws<Exception>(() => step.Activate());
-        Assert.True(WaitFor(() => step.T >= TimeSpan.FromMilliseconds(20)));
-        Assert.StartsWith("True:00:00:00.", step.ToString());
+        Thread.Sleep(30); // T is not read while the step is active
         step.Invoke();
         step.Deactivate();
         Assert.True(step.X);
         step.Deactivating();
         Assert.False(step.X);
+        Assert.InRange(step.T, TimeSpan.FromMilliseconds(20), TimeSpan.FromSeconds(10));
+        Assert.Equal("False:" + step.T, step.ToString());
         Assert.Throws<Exception>(() => step.Deactivate());
         Assert.Equal(new[] { "S True", "N True", "S off True", "N off False" }, reports);
     }

@@ -14,6 +14,10 @@ public class StandartFunctionsTests
         Assert.Equal(12345678U, DWORD_BCD_TO_UDINT(0x12345678));
         Assert.Equal(99999999U, DWORD_BCD_TO_UDINT(0x99999999));
         Assert.Equal(4212345678UL, LWORD_BCD_TO_ULINT(0x4212345678));
+        Assert.Equal(1234567812345678UL, LWORD_BCD_TO_ULINT(0x1234567812345678));
+        Assert.Equal(9999999999999999UL, LWORD_BCD_TO_ULINT(0x9999999999999999));
+        Assert.Equal(1234L, WORD_BCD_TO_INT(0x1234));
+        Assert.Equal(0x1234L, INT_TO_BCD_WORD(1234));
         Assert.Equal(0x42, USINT_TO_BCD_BYTE((byte)42));
         Assert.Equal(0x99, USINT_TO_BCD_BYTE((byte)100));
         Assert.Equal(0x99, USINT_TO_BCD_BYTE((sbyte)-1));

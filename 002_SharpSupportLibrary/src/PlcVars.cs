@@ -84,15 +84,14 @@ namespace SharpSupportLibrary
         public MemoryLocatedVar(string loc)
         {
             location = loc;
-            // A repeated location keeps its existing value instead of being reset to null.
+            // A repeated location keeps its existing value instead of being reset to the default.
             if (!Memory.ContainsKey(loc))
-                Memory.Add(loc, null);
+                Memory.Add(loc, default(T));
         }
 
         public T Value
         {
-            // Reading before any write casts null to T, which returns null for a reference type
-            // and throws NullReferenceException for a value type.
+            // A location not yet written reads as the type's default.
             get { return (T)Memory[location]; }
             set { Memory[location] = value; }
         }
@@ -114,12 +113,12 @@ namespace SharpSupportLibrary
         {
             location = loc;
             if (!Memory.ContainsKey(loc))
-                Memory.Add(loc, null);
+                Memory.Add(loc, default(T));
         }
 
         public T Value
         {
-            // Reading before any write casts null to T, which throws for a value type.
+            // A location not yet written reads as the type's default.
             get { return (T)Memory[location]; }
             set { Memory[location] = value; }
         }

@@ -54,7 +54,7 @@ namespace SharpSupportLibrary
             // digits above them, scaled by 10^8.
             ulong lowerWord = DWORD_BCD_TO_UDINT((uint) (bcd%_2toThe32));
             bcd /= _2toThe32;
-            return lowerWord + 100000000*DWORD_BCD_TO_UDINT((uint) bcd);
+            return lowerWord + 100000000UL*DWORD_BCD_TO_UDINT((uint) bcd);
         }
 
         public static byte USINT_TO_BCD_BYTE(sbyte value)
@@ -186,12 +186,12 @@ namespace SharpSupportLibrary
 
         public static long WORD_BCD_TO_INT(long word)
         {
-            return word;
+            return WORD_BCD_TO_UINT((ushort)word);
         }
 
         public static long INT_TO_BCD_WORD(long l)
         {
-            return l;
+            return UINT_TO_BCD_WORD((ushort)l);
         }
 
         public static double ABS(double d)

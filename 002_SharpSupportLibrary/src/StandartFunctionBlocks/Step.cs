@@ -60,18 +60,18 @@ namespace SharpSupportLibrary.StandartFunctionBlocks
         }
 
         /// <summary>
-        /// Actions are deactivated before X is cleared; reading T with X still false afterwards
-        /// only returns the stored value, not a fresh one.
+        /// Actions are deactivated before X is cleared, and T is read while X is still true, so
+        /// afterwards it returns how long the step was active.
         /// </summary>
         public void Deactivating()
         {
             if (!_setDeactivate) return;
             foreach (ActionAssociation item in ActionAssociations)
                 item.Deactivate();
-            X = false;
-            _setDeactivate = false;
             // Discards the value; T is read only for its side effect.
             _ = T;
+            X = false;
+            _setDeactivate = false;
         }
 
         public override string ToString()
