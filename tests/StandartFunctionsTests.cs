@@ -101,6 +101,10 @@ public class StandartFunctionsTests
         Assert.Equal(0x8000000000000000UL, ROR(1UL, 65));
         Assert.Equal(0x0003, ROL((ushort)0x8001, 1));
         Assert.Equal(0x40000000, ROR(1, 2));
+        Assert.Equal(long.MaxValue, ROR(-2L, 1));
+        Assert.Equal(int.MaxValue, ROR(-2, 1));
+        Assert.Equal((short)0x7FFF, ROL((short)-2, 15));
+        Assert.Equal((sbyte)0x7F, ROL((sbyte)-2, 7));
         Assert.Equal(0x30UL, AND(0xF0UL, 0x3CUL));
         Assert.Equal(3L, OR(1L, 2L));
         Assert.Equal(0xCCUL, XOR(0xF0UL, 0x3CUL));

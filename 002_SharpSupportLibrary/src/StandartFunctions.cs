@@ -443,45 +443,45 @@ namespace SharpSupportLibrary
         public static long ROR(long @in, long n)
         {
             int mn = ((int)n) % 64;
-            return mn == 0 ? @in : (@in >> mn) | (@in << (64 - mn));
+            return mn == 0 ? @in : (long)((ulong)@in >> mn) | (@in << (64 - mn));
         }
         public static long ROL(long @in, long n)
         {
             int mn = ((int)n) % 64;
-            return mn == 0 ? @in : (@in << mn) | (@in >> (64 - mn));
+            return mn == 0 ? @in : (@in << mn) | (long)((ulong)@in >> (64 - mn));
         }
 
         public static int ROR(int @in, long n)
         {
             int mn = ((int)n) % 32;
-            return mn == 0 ? @in : (@in >> mn) | (@in << (32 - mn));
+            return mn == 0 ? @in : (int)((uint)@in >> mn) | (@in << (32 - mn));
         }
         public static int ROL(int @in, long n)
         {
             int mn = ((int)n) % 32;
-            return mn == 0 ? @in : (@in << mn) | (@in >> (32 - mn));
+            return mn == 0 ? @in : (@in << mn) | (int)((uint)@in >> (32 - mn));
         }
 
         public static short ROR(short @in, long n)
         {
             int mn = ((int)n) % 16;
-            return mn == 0 ? @in : (short)((@in >> mn) | (@in << (16 - mn)));
+            return mn == 0 ? @in : (short)(((ushort)@in >> mn) | (@in << (16 - mn)));
         }
         public static short ROL(short @in, long n)
         {
             int mn = ((int)n) % 16;
-            return mn == 0 ? @in : (short)((@in << mn) | (@in >> (16 - mn)))       ;
+            return mn == 0 ? @in : (short)((@in << mn) | ((ushort)@in >> (16 - mn)))       ;
         }
 
         public static sbyte ROR(sbyte @in, long n)
         {
             int mn = ((int)n) % 8;
-            return mn == 0 ? @in : (sbyte)((@in >> mn) | (@in << (8 - mn)));
+            return mn == 0 ? @in : (sbyte)(((byte)@in >> mn) | (@in << (8 - mn)));
         }
         public static sbyte ROL(sbyte @in, long n)
         {
             int mn = ((int)n) % 8;
-            return mn == 0 ? @in : (sbyte)((@in << mn) | (@in >> (8 - mn)));
+            return mn == 0 ? @in : (sbyte)((@in << mn) | ((byte)@in >> (8 - mn)));
         }
 
         public static ulong OR(params ulong[] ulongs)

@@ -122,15 +122,17 @@ namespace SharpSupportLibrary.StandartFunctionBlocks
         {
             timeRun = DateTime.Now;
             timer = new Timer(TimerEnd);
-            timer.Change(PT, new TimeSpan(0, 0, 0, 0, -1));
             timerState = TimerState.run;
+            timer.Change(PT, new TimeSpan(0, 0, 0, 0, -1));
         }
 
         /// <summary>
         /// Runs on a thread-pool thread; the state change is picked up by the next Выполнение call.
+        /// state is the timer that fired; a late callback of a cancelled or replaced timer is ignored.
         /// </summary>
         void TimerEnd(object state)
         {
+            if (state != timer || timerState != TimerState.run) return;
             timer.Dispose();
             timerState = TimerState.end;
         }

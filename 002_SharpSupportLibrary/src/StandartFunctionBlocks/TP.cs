@@ -123,8 +123,8 @@ namespace SharpSupportLibrary.StandartFunctionBlocks
         {
             timeRun = DateTime.Now;
             timer = new Timer(TimerEnd);
-            timer.Change(PT, new TimeSpan(0, 0, 0, 0, -1));
             timerState = TimerState.run;
+            timer.Change(PT, new TimeSpan(0, 0, 0, 0, -1));
         }
 
         /// <summary>
