@@ -52,7 +52,7 @@ namespace SharpSupportLibrary.StandartFunctionBlocks
         /// <summary>
         /// Время L, D, SD, DS, SL
         /// </summary>
-        public TimeSpan T = new TimeSpan(0);
+        public TimeSpan T = TimeSpan.Zero;
         /// <summary>
         /// Q
         /// </summary>

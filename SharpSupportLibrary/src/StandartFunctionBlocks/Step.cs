@@ -19,7 +19,7 @@ namespace SharpSupportLibrary.StandartFunctionBlocks
             get
             {
                 if (!X) return _t;
-                return (_t = new TimeSpan((DateTime.Now - startTime).Ticks));
+                return (_t = DateTime.Now - startTime);
             }
         }
 

@@ -116,14 +116,14 @@ namespace SharpSupportLibrary.StandartFunctionBlocks
 
         #region Вспомогательные методы
         /// <summary>
-        /// The period of -1 ms makes the timer fire once after PT.
+        /// The infinite period makes the timer fire once after PT.
         /// </summary>
         void TimerStart()
         {
             timeRun = DateTime.Now;
             timer = new Timer(TimerEnd);
             timerState = TimerState.run;
-            timer.Change(PT, new TimeSpan(0, 0, 0, 0, -1));
+            timer.Change(PT, Timeout.InfiniteTimeSpan);
         }
 
         /// <summary>
