@@ -67,11 +67,11 @@ namespace SharpSupportLibrary
         {
             // For example, 42 gives 0x42. Anything above 99 leaves a tens count greater than 9 and
             // saturates to 0x99.
-            byte unitDigit = (byte)(value % 10);
+            byte bcd = (byte)(value % 10);
             value /= 0x0A;
-            unitDigit = (byte) (unitDigit + 0x10 * value);
-            if (value > 9) unitDigit = 0x99;
-            return unitDigit;
+            bcd = (byte) (bcd + 0x10 * value);
+            if (value > 9) bcd = 0x99;
+            return bcd;
         }
 
         public static ushort UINT_TO_BCD_WORD(Int16 v)
@@ -81,15 +81,15 @@ namespace SharpSupportLibrary
         public static ushort UINT_TO_BCD_WORD(ushort value)
         {
             // For example, 1234 gives 0x1234, and values above 9999 saturate to 0x9999.
-            ushort unitDigit = (ushort)(value % 10);
+            ushort bcd = (ushort)(value % 10);
             value /= 0x0A;
-            unitDigit = (ushort)(unitDigit + 0x10 * (value % 10));
+            bcd = (ushort)(bcd + 0x10 * (value % 10));
             value /= 0x0A;
-            unitDigit = (ushort)(unitDigit + 0x100 * (value % 10));
+            bcd = (ushort)(bcd + 0x100 * (value % 10));
             value /= 0x0A;
-            unitDigit = (ushort)(unitDigit + 0x1000 * value);
-            if (value > 9) unitDigit = 0x9999;
-            return unitDigit;
+            bcd = (ushort)(bcd + 0x1000 * value);
+            if (value > 9) bcd = 0x9999;
+            return bcd;
         }
 
         public static uint UDINT_TO_BCD_DWORD(Int32 value)
@@ -100,23 +100,23 @@ namespace SharpSupportLibrary
         public static uint UDINT_TO_BCD_DWORD(uint value)
         {
             // Values above 99999999 saturate to 0x99999999.
-            uint unitDigit = (value % 10);
+            uint bcd = (value % 10);
             value /= 0x0A;
-            unitDigit += 0x10 * (value % 10);
+            bcd += 0x10 * (value % 10);
             value /= 0x0A;
-            unitDigit += 0x100 * (value % 10);
+            bcd += 0x100 * (value % 10);
             value /= 0x0A;
-            unitDigit += 0x1000 * (value % 10);
+            bcd += 0x1000 * (value % 10);
             value /= 0x0A;
-            unitDigit += 0x10000 * (value % 10);
+            bcd += 0x10000 * (value % 10);
             value /= 0x0A;
-            unitDigit += 0x100000 * (value % 10);
+            bcd += 0x100000 * (value % 10);
             value /= 0x0A;
-            unitDigit += 0x1000000 * (value % 10);
+            bcd += 0x1000000 * (value % 10);
             value /= 0x0A;
-            unitDigit += 0x10000000 * value;
-            if (value > 9) unitDigit = 0x99999999;
-            return unitDigit;
+            bcd += 0x10000000 * value;
+            if (value > 9) bcd = 0x99999999;
+            return bcd;
         }
         public static ulong ULINT_TO_BCD_LWORD(Int64 value)
         {
@@ -599,37 +599,37 @@ namespace SharpSupportLibrary
 
         public static bool GT<ANY_ELEMENTARY>(params ANY_ELEMENTARY[] anys)
         {
-            return EQ<ANY_ELEMENTARY>((i1, i2) => i1 > i2, anys);
+            return CompareNeighbours<ANY_ELEMENTARY>((i1, i2) => i1 > i2, anys);
         }
 
         public static bool GE<ANY_ELEMENTARY>(params ANY_ELEMENTARY[] anys)
         {
-            return EQ<ANY_ELEMENTARY>((i1, i2) => i1 >= i2, anys);
+            return CompareNeighbours<ANY_ELEMENTARY>((i1, i2) => i1 >= i2, anys);
         }
 
         public static bool EQ<ANY_ELEMENTARY>(params ANY_ELEMENTARY[] anys)
         {
-            return EQ<ANY_ELEMENTARY>((i1, i2) => i1 == i2, anys);
+            return CompareNeighbours<ANY_ELEMENTARY>((i1, i2) => i1 == i2, anys);
         }
 
         public static bool LE<ANY_ELEMENTARY>(params ANY_ELEMENTARY[] anys)
         {
-            return EQ<ANY_ELEMENTARY>((i1, i2) => i1 <= i2, anys);
+            return CompareNeighbours<ANY_ELEMENTARY>((i1, i2) => i1 <= i2, anys);
         }
 
         public static bool LT<ANY_ELEMENTARY>(params ANY_ELEMENTARY[] anys)
         {
-            return EQ<ANY_ELEMENTARY>((i1, i2) => i1 < i2, anys);
+            return CompareNeighbours<ANY_ELEMENTARY>((i1, i2) => i1 < i2, anys);
         }
 
         public static bool NE<ANY_ELEMENTARY>(params ANY_ELEMENTARY[] anys)
         {
-            return EQ<ANY_ELEMENTARY>((i1, i2) => i1 != i2, anys);
+            return CompareNeighbours<ANY_ELEMENTARY>((i1, i2) => i1 != i2, anys);
         }
 
         /// <param name="func">Функция сравнения</param>
         /// <param name="anys">Элементы для сравнения</param>
-        private static bool EQ<ANY_ELEMENTARY>(Func<int, int, bool> func, params ANY_ELEMENTARY[] anys)
+        private static bool CompareNeighbours<ANY_ELEMENTARY>(Func<int, int, bool> func, params ANY_ELEMENTARY[] anys)
         {
             var res = true;
 
